@@ -80,23 +80,21 @@ public class SceneTests : SceneTest
     [Fact]
     public void BossIntrosFadeToBlackAndLoadTheirScenes()
     {
-        var boss1 = New<SceneTransitionBoss1>();
-        var fade1 = boss1.fadeImage = New<Image>("Fade");
-        Host.Frame(Frame);
-        boss1.StartGameWithFade();
-        Run(1.1f);
-        Assert.Equal(Color.black, fade1.color);
-        Run(1f);
-        Assert.Equal("IntroBoss1", ActiveScene);
+        CheckBossIntro<SceneTransitionBoss1>("IntroBoss1", boss => boss.StartGameWithFade());
+        CheckBossIntro<SceneTransitionBoss2>("IntroBoss2", boss => boss.StartGameWithFade());
+    }
 
-        var boss2 = New<SceneTransitionBoss2>();
-        var fade2 = boss2.fadeImage = New<Image>("Fade");
+    static void CheckBossIntro<T>(string scene, System.Action<T> startGameWithFade) where T : Component, new()
+    {
+        var boss = New<T>();
+        var fade = New<Image>("Fade");
+        Set(boss, "fadeImage", fade);
         Host.Frame(Frame);
-        boss2.StartGameWithFade();
+        startGameWithFade(boss);
         Run(1.1f);
-        Assert.Equal(Color.black, fade2.color);
+        Assert.Equal(Color.black, fade.color);
         Run(1f);
-        Assert.Equal("IntroBoss2", ActiveScene);
+        Assert.Equal(scene, ActiveScene);
     }
 
     [Fact]
