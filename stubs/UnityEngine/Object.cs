@@ -54,7 +54,7 @@ namespace UnityEngine
     public class MonoBehaviour : Component
     {
         static readonly Dictionary<(Type, string), MethodInfo> messages = new();
-        internal bool awoken, started;
+        internal bool started;
 
         public void StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
 

@@ -139,9 +139,8 @@ namespace UnityEngine
             time += Time.deltaTime;
 
             var fresh = GameObject.Live().OfType<MonoBehaviour>().Where(b => !b.started).ToArray();
-            foreach (var script in fresh.Where(b => !b.awoken))
+            foreach (var script in fresh)
             {
-                script.awoken = true;
                 script.Send("Awake");
             }
             foreach (var script in fresh)
