@@ -51,7 +51,7 @@ public class MenuSequence : MonoBehaviour
         StartCoroutine(FadeIn(infernalModeButton));
 
         // Wait before showing the exit button
-        yield return new WaitForSeconds(2f);
+        yield return new WaitForSeconds(delayButton);
         StartCoroutine(FadeIn(exitButton));
     }
 

@@ -119,8 +119,8 @@ public class playerMov : MonoBehaviour
             StartChargingJump();
         }
 
-        // Detectar soltar la tecla de salto
-        if (Input.GetKeyUp(KeyCode.Space) && isChargingJump)
+        // Detectar soltar la tecla de salto, también si se soltó mientras estaba congelado
+        if (!Input.GetKey(KeyCode.Space) && isChargingJump)
         {
             ReleaseJump();
         }
