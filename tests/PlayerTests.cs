@@ -22,7 +22,7 @@ public class PlayerTests : SceneTest
         Host.Hold(KeyCode.LeftArrow);
         Run(0.2f);
         Assert.Equal(-1f, player.transform.localScale.x);
-        Assert.Equal(-5f, player.GetComponent<Rigidbody2D>().velocity.x);
+        Assert.Equal(-player.Speed, player.GetComponent<Rigidbody2D>().velocity.x);
 
         Host.Hold();
         Run(0.1f);
